@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using LionStudios;
+
+public class GoToNextSceneScript : MonoBehaviour {
+
+	[Header("Next Scene Script")]
+	public int sceneNumber ;
+	public bool showAdNext;
+	public ParticleSystem hit;
+
+	// Use this for initialization
+	void Start () {	
+		GetComponent<Button> ().onClick.AddListener(() => {  // add the button update on button click
+			GoToNextScene();
+		});
+	}
+
+	void GoToNextScene()
+	{
+		
+		hit.Play ();
+
+		StartCoroutine (NextScene ());
+
+
+			
+	}
+
+    IEnumerator NextScene()
+    {
+        // Waits for the fade in real time, so a paused timescale during ads does not stall it.
+        ScreenFader.instance.sceneLoaded(1);
+        yield return new WaitForSecondsRealtime(ScreenFader.instance.FadingSpeed);
+        LoadingScene.showVideoAd = showAdNext;
+        LoadingScene.LoadScene(sceneNumber) ;
+    }
+
+ 
+
+}
