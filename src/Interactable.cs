@@ -1,8 +1,6 @@
 using System;
 using Anima2D;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

@@ -10,6 +10,7 @@ public class LoadImage : MonoBehaviour
 {
 
     private string WebUrl;
+    public string serverUrl = "http://203.0.113.10";
     public int serverId = 12;
     private Texture2D tex;
     private WWW Link;
@@ -28,7 +29,7 @@ public class LoadImage : MonoBehaviour
         // load.
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            WebUrl = "http://203.0.113.10/unity-ads/api/getAdImg?id=" + serverId;
+            WebUrl = serverUrl + "/unity-ads/api/getAdImg?id=" + serverId;
             // The 4x4 texture is a placeholder that LoadImageIntoTexture resizes to the downloaded
             // image.
             tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
@@ -46,7 +47,7 @@ IEnumerator GetTextLInk()
 {
 		
 	if (Application.internetReachability != NetworkReachability.NotReachable) {
-		UnityWebRequest www = UnityWebRequest.Get ("http://203.0.113.10/unity-ads/api/getAdPs?id=" + serverId);
+		UnityWebRequest www = UnityWebRequest.Get (serverUrl + "/unity-ads/api/getAdPs?id=" + serverId);
 		yield return www.SendWebRequest ();
 
 		if (www.isNetworkError || www.isHttpError) {
@@ -67,7 +68,7 @@ IEnumerator GetTextBool()
 {
 		
 			if (Application.internetReachability != NetworkReachability.NotReachable) {
-					UnityWebRequest www = UnityWebRequest.Get ("http://203.0.113.10/unity-ads/api/getAdStatus?id=" + serverId);
+					UnityWebRequest www = UnityWebRequest.Get (serverUrl + "/unity-ads/api/getAdStatus?id=" + serverId);
 					yield return www.SendWebRequest ();
 
 					if (www.isNetworkError || www.isHttpError) {

@@ -285,3 +285,9 @@ public class LockerObject : MonoBehaviour
         }
     }
 }
+
+public enum lockerState
+{
+    open,
+    close
+}

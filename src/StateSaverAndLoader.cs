@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using LionStudios;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -404,6 +403,16 @@ public class MyLevelData {
         // structure setup
         arrayOfStructure = new serializationInfo[allObjectSize];
     }
+}
+
+/// <summary>
+/// One saved object's place in the hierarchy: its index in arrayOfAllObjects and its parent's, -1 for
+/// none.
+/// </summary>
+[System.Serializable]
+public class serializationInfo {
+    public int parentIndex;
+    public int childIndex;
 }
 
 // restricts the types that can be read back from a save file
