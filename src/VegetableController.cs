@@ -8,6 +8,10 @@ public class VegetableController : MonoBehaviour {
     public GameObject VegetableObject;
     public SpriteRenderer[] arrayOfDirt = new SpriteRenderer[2];
 
+    void OnMouseDown() {
+        PickUpVegetable();
+    }
+
     public void PickUpVegetable() {
         hideDirt();
         // The vegetable is moved out first, so it survives when this object is destroyed.
