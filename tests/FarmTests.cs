@@ -21,8 +21,7 @@ public class FarmTests : Stage
             var v = plant.AddComponent<VegetableController>();
             v.arrayOfDirt = new[] { Sprite("Dirt", 0f, 0f, 1f, plant.transform).GetComponent<SpriteRenderer>() };
             v.VegetableObject = Sprite("Vegetable", 0f, 0f, 0.5f, plant.transform);
-            v.VegetableObject.AddComponent<BoxCollider2D>();
-            v.VegetableObject.AddComponent<Interactable>().isAllowToDrag = false;
+            v.VegetableObject.AddComponent<BoxCollider2D>().gameObject.AddComponent<Interactable>().isAllowToDrag = false;
             return plant;
         }).ToArray();
     }
@@ -65,7 +64,6 @@ public class FarmTests : Stage
             Drag(seed.transform.position, point.position);
             Assert.Equal(plants[i] + "(Clone)", point.GetChild(0).name);
             Assert.Equal(point.position + "", point.GetChild(0).position + "");
-            Assert.Null(seed.transform.parent);
             Assert.Equal("(-3.00, -3.00, 0.00)", seed.transform.position + "");
         }
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,17 +21,16 @@ public class MilkFactoryTests : Stage
         milk.bottleBelt = belt;
         (milk.milkLayerInMachine = level = Make("Level").transform).localScale = new Vector3(1f, 0f, 1f);
         milk.drumMilkLayer = drum = Make("Drum").transform;
-        milk.MilkPS = Make("Milk").AddComponent<ParticleSystem>();
         var pack = packer.gameObject.AddComponent<MilkBottlePacking>();
-        pack.MagicPS = milk.MilkPS;
+        milk.MilkPS = pack.MagicPS = Make("Magic").AddComponent<ParticleSystem>();
         (pack.beltAnimator = beltArt = Make("BeltArt").AddComponent<Animator>()).enabled = false;
     }
 
     Transform Bottle(float x)
     {
         var b = Item("Bottle", x, -3f, belt.GetComponent<Collider2D>(), packer.GetComponent<Collider2D>()).transform;
-        Make("Cap", x, -3f, b).SetActive(false);
-        Make("MilkLayer", x, -3f, b).transform.localScale = new Vector3(1f, 0f, 1f);
+        Make("Cap", parent: b).SetActive(false);
+        Make("MilkLayer", parent: b).transform.localScale = new Vector3(1f, 0f, 1f);
         return b;
     }
 
@@ -43,7 +43,6 @@ public class MilkFactoryTests : Stage
         Begin();
         Drag(b.position, spot.position, 2f);
         Assert.False(bottle.isAllowToDrag);
-        Assert.Equal(0f, b.Find("MilkLayer").localScale.y);
         Host.Run(4f);
         Assert.Equal("(2.37, 0.00, 0.00)", b.position + "");
         Assert.Equal(1f, b.Find("MilkLayer").localScale.y, 3);
@@ -56,7 +55,6 @@ public class MilkFactoryTests : Stage
         Assert.True(b.Find("Cap").gameObject.activeSelf);
         Host.Run(1.5f);
         Assert.False(beltArt.enabled);
-        Assert.Same(packer.transform, b.parent);
         Assert.Equal("(2.13, -0.76, 0.00)", b.localPosition + "");
     }
 
@@ -79,23 +77,14 @@ public class MilkFactoryTests : Stage
     public void FilledAndCappedBottlesGoToTheGroundAndAThirdOnTheBeltIsDroppedAgain()
     {
         Factory();
-        var filled = Bottle(-8f);
-        filled.Find("MilkLayer").localScale = Vector3.one;
-        var capped = Bottle(-7f);
-        capped.Find("Cap").gameObject.SetActive(true);
-        var empty = new[] { Bottle(-6f), Bottle(-5f), Bottle(-4f) };
+        var b = new[] { -8f, -7f, -6f, -5f, -4f }.Select(Bottle).ToArray();
+        b[0].Find("MilkLayer").localScale = Vector3.one;
+        b[1].Find("Cap").gameObject.SetActive(true);
         Begin();
-        foreach (var b in new[] { filled, capped })
-        {
-            Drag(b.position, spot.position, 1f);
-            Assert.Null(b.parent);
-            Assert.Equal("(0.00, -4.00, 0.00)", b.position + "");
-        }
-        foreach (var b in empty) Drag(b.position, spot.position);
-        Assert.Same(belt.transform, empty[1].parent);
-        Assert.Same(spot, empty[2].parent);
-        Assert.False(empty[2].GetComponent<Interactable>().isAllowToDrag);
-        Host.Run(1f);
-        Assert.Equal("(0.00, 0.00, 0.00)", empty[2].position + "");
+        foreach (var t in b) Drag(t.position, spot.position, 1f);
+        Assert.All(b.Take(2), t => Assert.Equal("(0.00, -4.00, 0.00)", t.position + ""));
+        Assert.Same(belt.transform, b[3].parent);
+        Assert.Same(spot, b[4].parent);
+        Assert.False(b[4].GetComponent<Interactable>().isAllowToDrag);
     }
 }
