@@ -50,14 +50,16 @@ public class ObjectGenerator : MonoBehaviour
         if (currentIndexToActive >= arrayOfObjectsHolding.Length && !isGenerateInfinite)
         {
             // Child 0 is never taken. Unparenting child 1 shifts the next child into index 1, so
-            // repeated taps drain the children one by one.
+            // repeated taps drain the children one by one. It is unparented before InteractedWith,
+            // which may parent it to an area point.
             if (this.transform.childCount > 1)
             {
-                this.transform.GetChild(1).gameObject.SetActive(true);
-                this.transform.GetChild(1).transform.position = instantiationPoint.position;
-                this.transform.GetChild(1).GetComponent<Interactable>().isAllowToDrag = true;
-                this.transform.GetChild(1).GetComponent<Interactable>().InteractedWith();
-                this.transform.GetChild(1).parent = null;
+                Transform child = this.transform.GetChild(1);
+                child.parent = null;
+                child.gameObject.SetActive(true);
+                child.transform.position = instantiationPoint.position;
+                child.GetComponent<Interactable>().isAllowToDrag = true;
+                child.GetComponent<Interactable>().InteractedWith();
             }
             return;
         }
