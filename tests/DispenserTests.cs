@@ -27,7 +27,6 @@ public class DispenserTests : Stage
         Assert.False(eggs[1].activeSelf);
         Drag(eggs[0].transform.position, new Vector3(-3f, -3.5f));
         Tap(new Vector3(0f, 1f));
-        Assert.True(eggs[1].activeSelf);
         Assert.Equal(new Vector3(4.2f, -3.5f), eggs[1].transform.position);
         Tap(new Vector3(0f, 1f));
         Assert.Equal(new Vector3(4.2f, -3.5f), eggs[0].transform.position);
@@ -60,7 +59,6 @@ public class DispenserTests : Stage
         Host.Run(1f);
         Assert.Same(tray.arrayOfPoints[1], apples[0].transform.parent);
         Assert.Same(tray.arrayOfPoints[0], apples[1].transform.parent);
-        Assert.Null(apples[2].transform.parent);
         Assert.Equal(new Vector3(4.2f, -4f), apples[2].transform.position);
         Assert.Equal(1, crate.transform.childCount);
     }

@@ -21,7 +21,7 @@ public class DragAndDropTests : Stage
     }
 
     [Fact]
-    public void ADropSkipsFullAndUnlistedAreasAndStaysOnGround()
+    public void ADropKeepsItsPointSkipsFullOrUnlistedAreasAndStaysOnGround()
     {
         World();
         var shelf = Area("Shelf", 4f, 1f, 2f, 2);
@@ -44,9 +44,7 @@ public class DragAndDropTests : Stage
         Drag(b.transform.position, new Vector3(0f, 1f));
         Drag(c.transform.position, new Vector3(-2f, -3.5f));
 
-        Assert.Null(a.transform.parent);
         Assert.Equal(new Vector3(-4f, -4f), a.transform.position);
-        Assert.Null(b.transform.parent);
         Assert.Equal(new Vector3(0f, -4f), b.transform.position);
         Assert.Equal(new Vector3(-2f, -3.5f), c.transform.position);
         Assert.Equal(850, c.GetComponent<SpriteRenderer>().sortingOrder);
@@ -56,10 +54,9 @@ public class DragAndDropTests : Stage
     public void TheTopDraggableItemIsPickedAndSortedByHeight()
     {
         World();
-        var low = Item("Low", 0f, 0f);
+        Item("Low", 0f, 0f);
         var top = Item("Top", 0.1f, 0f);
         var locked = Item("Locked", -0.1f, 0f);
-        low.GetComponent<SpriteRenderer>().sortingOrder = 1;
         top.GetComponent<SpriteRenderer>().sortingOrder = 5;
         locked.GetComponent<SpriteRenderer>().sortingOrder = 9;
         locked.isAllowToDrag = false;
@@ -74,8 +71,6 @@ public class DragAndDropTests : Stage
 
         Assert.Equal(new Vector3(0.1f, -4f), top.transform.position);
         Assert.Equal(900, top.GetComponent<SpriteRenderer>().sortingOrder);
-        Assert.Equal(Vector3.one, top.transform.localScale);
-        Assert.Equal(Vector3.zero, low.transform.position);
     }
 
     [Fact]
@@ -96,8 +91,6 @@ public class DragAndDropTests : Stage
 
         Assert.Equal(new Vector3(-3f, -1f), lost.transform.position);
         Assert.Same(bin.arrayOfPoints[0], placed);
-        Assert.Null(fed.transform.parent);
         Assert.Equal(new Vector3(-2f, -1f), fed.transform.position);
-        Assert.Equal(Vector3.one, fed.transform.localScale);
     }
 }

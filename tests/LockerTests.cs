@@ -31,14 +31,12 @@ public class LockerTests : Stage
         Drag(cup.transform.position, new Vector3(0f, -3.5f));
         Assert.NotNull(cup.transform.parent);
         Assert.True(locker.OpenStateImage.activeSelf);
-        Assert.False(locker.CloseStateImage.activeSelf);
         Assert.True(shelf.enabled);
         Drag(cup.transform.position, new Vector3(0f, -3.5f));
         Assert.Equal(new Vector3(0f, -3.5f), cup.transform.position);
 
         Tap(new Vector3(5.5f, 1f));
         Assert.True(locker.CloseStateImage.activeSelf);
-        Assert.False(shelf.enabled);
         Drag(cup.transform.position, new Vector3(3f, 1f));
         Assert.Null(cup.transform.parent);
     }

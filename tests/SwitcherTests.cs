@@ -3,55 +3,51 @@ using Xunit;
 
 public class SwitcherTests : Stage
 {
-    static AudioClip Click => AudioClip.Create("Click", 44100, 1, 44100, false);
-
     [Fact]
     public void TapsTurnASwitchersObjectsOnAndOff()
     {
         World();
         var lamp = Sprite("Switch", 0f, 2f, 1f).AddComponent<SwitcherObject>();
-        lamp.arrayOfToTurnOn = new[] { Sprite("Light", 3f, 2f), Sprite("Glow", 4f, 2f) };
+        var lights = lamp.arrayOfToTurnOn = new[] { Sprite("Light", 3f, 2f), Sprite("Glow", 4f, 2f) };
         Begin();
-        foreach (var light in lamp.arrayOfToTurnOn) light.SetActive(false);
+        foreach (var light in lights) light.SetActive(false);
 
         Tap(new Vector3(0f, 2f));
-        Assert.True(lamp.arrayOfToTurnOn[0].activeSelf && lamp.arrayOfToTurnOn[1].activeSelf);
+        Assert.True(lights[0].activeSelf && lights[1].activeSelf);
         Tap(new Vector3(0f, 2f));
-        Assert.False(lamp.arrayOfToTurnOn[0].activeSelf || lamp.arrayOfToTurnOn[1].activeSelf);
+        Assert.False(lights[0].activeSelf || lights[1].activeSelf);
     }
 
     [Fact]
     public void ParticleSwitchersPlayWithTheirSoundAndANonLoopingOneStaysReady()
     {
         World();
-        SwitcherObject Fountain(float x, bool loop)
+        SwitcherObject Fountain(float x)
         {
-            var made = Sprite("Tap", x, 2f, 1f).AddComponent<SwitcherObject>();
+            var made = Sprite("Fountain", x, 2f, 1f).AddComponent<SwitcherObject>();
             made.isParticleSystemBased = true;
-            made.isParticleLoopBased = loop;
-            made.tappingSound = Click;
+            made.isParticleLoopBased = x < 0f;
+            made.tappingSound = AudioClip.Create("Splash", 44100, 1, 44100, false);
             made.arrayOfParticleSystems = new[] { made.gameObject.AddComponent<ParticleSystem>() };
             return made;
         }
-        var looping = Fountain(-3f, true);
-        var once = Fountain(3f, false);
+        var looping = Fountain(-3f);
+        var once = Fountain(3f);
         Begin();
-        var sound = looping.GetComponent<AudioSource>();
+        bool Sounds(SwitcherObject s) => s.GetComponent<AudioSource>().isPlaying;
+        bool Plays(SwitcherObject s) => Sounds(s) && s.GetComponent<ParticleSystem>().isPlaying;
 
         Tap(new Vector3(-3f, 2f));
-        Assert.True(looping.arrayOfParticleSystems[0].isPlaying);
-        Assert.True(sound.isPlaying);
+        Assert.True(Plays(looping));
         Tap(new Vector3(-3f, 2f));
-        Assert.False(looping.arrayOfParticleSystems[0].isPlaying);
-        Assert.False(sound.isPlaying);
+        Assert.False(Sounds(looping) || looping.GetComponent<ParticleSystem>().isPlaying);
 
         Tap(new Vector3(3f, 2f));
-        Assert.True(once.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Plays(once));
         Host.Run(5.1f);
-        Assert.False(once.GetComponent<AudioSource>().isPlaying);
+        Assert.False(Sounds(once));
         Tap(new Vector3(3f, 2f));
-        Assert.True(once.arrayOfParticleSystems[0].isPlaying);
-        Assert.True(once.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Plays(once));
     }
 
     [Fact]
@@ -59,13 +55,11 @@ public class SwitcherTests : Stage
     {
         World();
         var sprites = new[] { Blank(1f, 1f), Blank(1f, 2f) };
-        var flower = Sprite("Flower", -3f, 2f, 1f).AddComponent<StateChangerObject>();
-        flower.gameObject.AddComponent<BoxCollider2D>();
+        var clips = new[] { new AnimationClip { name = "Sit" }, new AnimationClip { name = "Jump" } };
+        var flower = Sprite("Flower", -3f, 2f, 1f).AddComponent<BoxCollider2D>().gameObject.AddComponent<StateChangerObject>();
         flower.isSpriteBased = true;
         flower.arrayOfSpritesToChangeWith = sprites;
-        var clips = new[] { new AnimationClip { name = "Sit" }, new AnimationClip { name = "Jump" } };
-        var frog = Sprite("Frog", 3f, 2f, 1f).AddComponent<StateChangerObject>();
-        frog.gameObject.AddComponent<BoxCollider2D>();
+        var frog = Sprite("Frog", 3f, 2f, 1f).AddComponent<BoxCollider2D>().gameObject.AddComponent<StateChangerObject>();
         frog.gameObject.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = clips };
         frog.arrayOfAnimatioinClips = clips;
         Begin();
