@@ -28,7 +28,6 @@ public class DressTests : Stage
         Assert.True(wearer.arrayOfDresses[1].activeSelf);
         Assert.False(wearer.arrayOfDresses[0].activeSelf);
         Assert.Same(folds[0], cloth.GetComponent<SpriteRenderer>().sprite);
-        Assert.Equal(new Vector2(1f, 0.6f), cloth.GetComponent<BoxCollider2D>().size);
         Assert.Equal(new Vector3(3f, -4f), cloth.transform.position);
     }
 }

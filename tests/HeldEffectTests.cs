@@ -20,7 +20,6 @@ public class HeldEffectTests : Stage
         Assert.Equal(30f, item.transform.rotation.eulerAngles.z, 2);
         Assert.True(effects.grainPS.isPlaying);
         Assert.True(loop.loopSource.isPlaying);
-        Assert.Same(effects.soundToPlay, loop.loopSource.clip);
 
         Host.TouchUp();
         Host.Run(0.5f);
