@@ -129,7 +129,7 @@ public class StateSaverAndLoader : MonoBehaviour {
             data.arrayOfBaseSortingOrder [i] = arrayOfObjectStateToSave [i].GetLowesetSortingOrder ();
             // Takes the layer from a SpriteRenderer when there is one, otherwise from an Anima2D
             // SpriteMeshInstance; an object with neither throws here.
-            data.arrayOfSortingLayerName [i] = arrayOfObjectStateToSave [i].GetComponentInChildren<SpriteRenderer> () ? arrayOfObjectStateToSave [i].GetComponentInChildren<SpriteRenderer> ().sortingLayerName : arrayOfObjectStateToSave [i].GetComponentInChildren<Anima2D.SpriteMeshInstance>().sortingLayerName;
+            data.arrayOfSortingLayerName [i] = arrayOfObjectStateToSave [i].GetComponentInChildren<SpriteRenderer> (true) ? arrayOfObjectStateToSave [i].GetComponentInChildren<SpriteRenderer> (true).sortingLayerName : arrayOfObjectStateToSave [i].GetComponentInChildren<Anima2D.SpriteMeshInstance>(true).sortingLayerName;
 
 
             data.arrayOfIsAllowToDrag [i] = arrayOfObjectStateToSave [i].isAllowToDrag;
