@@ -51,6 +51,8 @@ public class SaveLoadTests : Stage
     string State() => string.Join(" ", items.Select(i => $"{i.transform.parent?.name} {i.transform.localPosition} {i.transform.localScale.x:F2} {i.isAllowToDrag} {i.gameObject.activeSelf} {i.GetComponent<SpriteRenderer>().sortingLayerName}"))
         + $" {box.currentIndexToActive} {lamp.touchCount} {lamp.arrayOfToTurnOn[0].activeSelf} {sign.touchCount} {Array.IndexOf(sign.arrayOfSpritesToChangeWith, sign.GetComponent<SpriteRenderer>().sprite)} {Camera.main.transform.position.x}";
 
+    string Dat => Path.Combine(Host.DataPath, "Test.dat");
+
     int[] Orders() => items.Select(i => i.GetLowesetSortingOrder()).ToArray();
 
     [Fact]
@@ -58,23 +60,19 @@ public class SaveLoadTests : Stage
     {
         Build();
         Drag(new Vector3(0f, 2f), new Vector3(-2f, 2f));
-        Tap(box.transform.position);
-        Tap(lamp.transform.position);
-        Tap(sign.transform.position);
-        Tap(sign.transform.position);
+        foreach (Component tapped in new Component[] { box, lamp, sign, sign }) Tap(tapped.transform.position);
         Drag(items[0].transform.position, new Vector3(4.4f, 0.3f), 1f);
         string saved = State();
-        var orders = Orders();
 
         Host.PressKey(KeyCode.Escape);
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
-        Assert.True(File.Exists(Path.Combine(Host.DataPath, "Test.dat")));
+        Assert.True(File.Exists(Dat));
 
         Host.Reset("Test");
         Build();
         Host.Run(1.5f);
         Assert.Equal(saved, State());
-        Assert.Equal(new[] { 7, 7, orders[2] + 1, orders[3] + 1 }, Orders());
+        Assert.Equal(new[] { 7, 7, 901, 1 }, Orders());
     }
 
     [Fact]
@@ -85,7 +83,7 @@ public class SaveLoadTests : Stage
         Host.Run(0.5f);
         Assert.Equal(new Vector3(3f, 0f), items[1].transform.position);
 
-        using (var file = File.Create(Path.Combine(Host.DataPath, "Test.dat")))
+        using (var file = File.Create(Dat))
             new BinaryFormatter().Serialize(file, new System.Collections.ArrayList());
         Host.Reset("Test");
         Build();
