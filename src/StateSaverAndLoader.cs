@@ -249,6 +249,8 @@ public class StateSaverAndLoader : MonoBehaviour {
                     arrayOfStateChangerObjects [i].OnMouseDown ();
                 }
             }
+            // A replayed tap holds the camera as a real one does, and no release follows it here.
+            CameraController.stop = false;
 
 
             lengthOfFullArray = arrayOfObjectStateToSave.Length;

@@ -73,6 +73,7 @@ public class SaveLoadTests : Stage
         Host.Run(1.5f);
         Assert.Equal(saved, State());
         Assert.Equal(new[] { 7, 7, 901, 1 }, Orders());
+        Assert.False(CameraController.stop);
     }
 
     [Fact]
