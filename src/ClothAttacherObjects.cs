@@ -121,6 +121,7 @@ public class ClothAttacherObjects : Interactable {
                         if(tempData.arrayOfPoints.Length != 0) {
                             //2. Find Child points
                             int childIndex = this.FindNearestAvailableChildPointInArea(l);
+                            if(childIndex == -1) continue;
                             //3. Parent child to the respective array
                             Transform myNewParent = tempData.arrayOfPoints[childIndex];
                             this.transform.parent = myNewParent;

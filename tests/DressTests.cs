@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,5 +30,30 @@ public class DressTests : Stage
         Assert.False(wearer.arrayOfDresses[0].activeSelf);
         Assert.Same(folds[0], cloth.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(new Vector3(3f, -4f), cloth.transform.position);
+    }
+
+    [Fact]
+    public void AClothLetGoAboveAFullRackFallsToTheGroundAndAFreePointStillTakesIt()
+    {
+        World();
+        var rack = Area("Rack", 3f, -1.5f, 2f, 2);
+        var taken = rack.arrayOfPoints.Select(point => Make("Taken", 0f, 0f, point)).ToArray();
+        var cloth = Sprite("Cloth", -3f, -3.5f);
+        var fold = cloth.AddComponent<ClothAttacherObjects>();
+        fold.arrayOfAreasToCollideWith = new Collider2D[] { rack.GetComponent<BoxCollider2D>() };
+        fold.targetObjectTag = "Player";
+        Begin();
+
+        Drag(cloth.transform.position, new Vector3(2.5f, 1f), 1f);
+
+        Assert.Null(cloth.transform.parent);
+        Assert.Equal(new Vector3(2.5f, -4f), cloth.transform.position);
+        Assert.Equal(Vector3.one, cloth.transform.localScale);
+
+        Object.Destroy(taken[0]);
+        Drag(cloth.transform.position, new Vector3(2.5f, 1f), 1f);
+
+        Assert.Same(rack.arrayOfPoints[0], cloth.transform.parent);
+        Assert.Equal(rack.arrayOfPoints[0].position, cloth.transform.position);
     }
 }
