@@ -192,7 +192,7 @@ public class StateSaverAndLoader : MonoBehaviour {
             // The binder allows only the save data types, so any other type in the file makes
             // Deserialize throw.
             bf.Binder = new LevelDataBinder(); // only the level data types may be read back
-            FileStream file = File.Open (pathName, FileMode.Open);
+            using FileStream file = File.Open (pathName, FileMode.Open); // closed even when Deserialize refuses the file
 
             MyLevelData data = (MyLevelData)bf.Deserialize (file); // deserialization step
 

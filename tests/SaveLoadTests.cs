@@ -90,5 +90,10 @@ public class SaveLoadTests : Stage
         Build();
         Host.Run(1.5f);
         Assert.Contains("Unexpected type in save file: System.Collections.ArrayList", log.ToString());
+
+        Host.PressKey(KeyCode.Escape);
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+        using (var file = File.OpenRead(Dat))
+            Assert.IsType<MyLevelData>(new BinaryFormatter().Deserialize(file));
     }
 }
