@@ -47,6 +47,7 @@ public class InteractableEventHandler : MonoBehaviour {
 	}
 	public void EndEffect()
 	{
+		transform.DOKill();
 		transform.DORotate(new Vector3(0f,0f,initialAngle), 0.2f);
 		if (grainPS != null) {
 			grainPS.Stop ();

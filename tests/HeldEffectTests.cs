@@ -26,5 +26,11 @@ public class HeldEffectTests : Stage
         Assert.Equal(0f, item.transform.rotation.eulerAngles.z, 2);
         Assert.False(effects.grainPS.isPlaying);
         Assert.False(loop.loopSource.isPlaying);
+
+        Host.TouchDown(At(item.transform.position));
+        Host.Run(0.1f);
+        Host.TouchUp();
+        Host.Run(1f);
+        Assert.Equal(0f, item.transform.rotation.eulerAngles.z, 2);
     }
 }
