@@ -132,12 +132,12 @@ public class ChickMachine : MonoBehaviour {
     }
 
     public void TempPlusButton() {
-        // The temperature stays within 37 to 39 in steps of 0.1. Float sums can show long
-        // decimals, such as 37.3000001.
-        TempCounterDisplay.text = Mathf.Clamp(float.Parse(TempCounterDisplay.text) + 0.1f, 37, 39) + string.Empty;
+        // The temperature stays within 37 to 39 in steps of 0.1, and the label shows it at that
+        // step, so float sums show no long decimals.
+        TempCounterDisplay.text = Mathf.Clamp(float.Parse(TempCounterDisplay.text) + 0.1f, 37, 39).ToString("0.#");
     }
 
     public void TempMinusButton() {
-        TempCounterDisplay.text = Mathf.Clamp(float.Parse(TempCounterDisplay.text) - 0.1f, 37, 39) + string.Empty;
+        TempCounterDisplay.text = Mathf.Clamp(float.Parse(TempCounterDisplay.text) - 0.1f, 37, 39).ToString("0.#");
     }
 }

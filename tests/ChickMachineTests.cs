@@ -74,7 +74,7 @@ public class ChickMachineTests : Stage
     {
         Machine();
         Begin();
-        foreach (var (k, n, shown) in new[] { (0, 1, "0"), (1, 40, "31"), (0, 1, "30"), (3, 1, "37.1"), (3, 30, "39"), (2, 30, "37") })
+        foreach (var (k, n, shown) in new[] { (0, 1, "0"), (1, 40, "31"), (0, 1, "30"), (3, 2, "37.2"), (3, 8, "38"), (3, 10, "39"), (3, 5, "39"), (2, 20, "37") })
         {
             for (int i = 0; i < n; i++) b[k].onClick.Invoke();
             Assert.Equal(shown, (k < 2 ? m.dayCounterDisplay : m.TempCounterDisplay).text);
