@@ -1,8 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
 /// <summary>
-/// Whenever a dress swap changes the folded sprite, the box collider is destroyed and re-added, so
-/// its size follows the new sprite.
+/// Whenever a dress swap changes the folded sprite, the box collider is resized, so its size follows
+/// the new sprite.
 /// </summary>
 [RequireComponent(typeof(BoxCollider2D))]
 public class ClothAttacherObjects : Interactable {
@@ -43,9 +43,8 @@ public class ClothAttacherObjects : Interactable {
                 mySpriteRenderer.sprite = arrayOfFoldedTextures[currentIndexHolding];
 
                 //-- Re-Do the Collider work
-                Destroy(this.GetComponent<BoxCollider2D>());
-                // The new BoxCollider2D sizes itself to the sprite just assigned.
-                this.gameObject.AddComponent(typeof(BoxCollider2D));
+                // The required BoxCollider2D can't be destroyed, so it takes the new sprite's size.
+                this.GetComponent<BoxCollider2D>().size = mySpriteRenderer.sprite.bounds.size;
                 GoToGround();
                 return;
             }

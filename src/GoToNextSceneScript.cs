@@ -8,6 +8,7 @@ public class GoToNextSceneScript : MonoBehaviour {
 	public int sceneNumber ;
 	public bool showAdNext;
 	public ParticleSystem hit;
+	bool stop;
 
 	// Use this for initialization
 	void Start () {	
@@ -19,6 +20,9 @@ public class GoToNextSceneScript : MonoBehaviour {
 	void GoToNextScene()
 	{
 		
+		// Guards against double taps before the scene changes.
+		if (stop) return;
+		stop = true;
 		hit.Play ();
 
 		StartCoroutine (NextScene ());

@@ -14,7 +14,7 @@ public class HingeMachinesObjects : MonoBehaviour {
         // The camera is frozen while a drag is in progress.
         CameraController.stop = true;
         // This offset keeps the IK target from jumping to the cursor when the drag starts.
-        offset = this.transform.position - IK_CCD.position;
+        offset = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0)) - IK_CCD.position;
     }
 
     void OnMouseDrag() {

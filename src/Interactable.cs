@@ -137,10 +137,11 @@ public class Interactable : MonoBehaviour
 							}
 							else if (animationToTrigger != null && POD.enabled)
 							{
-								// The move tween is paused and the item pinned to the point so the
-								// area's animation plays with the item in place.
-								transform.DOPause();
+								// The item is pinned to the point and the move tween completed at
+								// once, raising the placed event, so the area's animation plays with
+								// the item in place.
 								transform.localPosition = Vector3.zero;
+								transform.DOComplete();
 								POD.GetComponent<Animator>().Play(animationToTrigger.name);
 								if (POD.GetComponent<Interactable>())
 								{
@@ -262,18 +263,14 @@ public class Interactable : MonoBehaviour
 		var arrayOfDistances = new float[POD.arrayOfPoints.Length];
 		for (int i = arrayOfDistances.Length, j= 0; j < i; j++)
 		{
-			// Points taken by another item while this one has no parent score 100 and are never
-			// chosen.
+			// Points taken by another item score 100 and are never chosen.
 			if (POD.arrayOfPoints[j].childCount == 0)
 			{
 				arrayOfDistances[j] = Vector3.Distance(transform.position, POD.arrayOfPoints[j].position);
 			}
-			else if (transform.parent != null)
+			else if (transform.parent != null && transform.parent.GetInstanceID() == POD.arrayOfPoints[j].GetInstanceID())
 			{
-				if (transform.parent.GetInstanceID() == POD.arrayOfPoints[j].GetInstanceID())
-				{
-					arrayOfDistances[j] = -1f;
-				}
+				arrayOfDistances[j] = -1f;
 			}
 			else
 			{
@@ -350,7 +347,12 @@ public class Interactable : MonoBehaviour
 					goUnderMainObj = pinpointArea[i].collider.gameObject;
 				}
 			}
-			// Assumes a Ground collider was hit below; with no hit goUnderMainObj stays null.
+			// With no Ground hit below there is nothing to drop onto, so the item goes home.
+			if (goUnderMainObj == null)
+			{
+				ResetMe();
+				return;
+			}
 			transform.DOMoveY(goUnderMainObj.transform.position.y, 0.5f).OnComplete(() =>
 			{
 				ChangeMySortingOrderAccordingToWorld();
@@ -377,7 +379,7 @@ public class Interactable : MonoBehaviour
 		transform.parent = initParent;
 		transform.localScale = originalScale;
 		transform.localPosition = originalPosition;
-		transform.rotation = originalRotation;
+		transform.localRotation = originalRotation;
 		isAllowToDrag = initAllowToDrag;
 		ChangeMySortingOrderAccordingToPlace(initSortingOrder);
 	}

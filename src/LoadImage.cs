@@ -25,8 +25,7 @@ public class LoadImage : MonoBehaviour
 
     IEnumerator LoadImageInternet()
     {
-        // Reachability only shows a network exists; a failed request still reaches the texture
-        // load.
+        // Reachability only shows a network exists; a failed request stores no texture.
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             WebUrl = serverUrl + "/unity-ads/api/getAdImg?id=" + serverId;
@@ -35,10 +34,13 @@ public class LoadImage : MonoBehaviour
             tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
             Link = new WWW(WebUrl);
             yield return Link;
-            Link.LoadImageIntoTexture(tex);
-            // Stored even if the download failed, so the texture may hold no real image.
-            GameManager.Instance.texture = tex;
-            Analytics.LogEvent("Image is Loaded", "Image is Loaded", 1);
+            if (string.IsNullOrEmpty(Link.error))
+            {
+                Link.LoadImageIntoTexture(tex);
+                GameManager.Instance.texture = tex;
+                Analytics.LogEvent("Image is Loaded", "Image is Loaded", 1);
+            }
+            Link.Dispose();
         }
     }
 
@@ -47,7 +49,7 @@ IEnumerator GetTextLInk()
 {
 		
 	if (Application.internetReachability != NetworkReachability.NotReachable) {
-		UnityWebRequest www = UnityWebRequest.Get (serverUrl + "/unity-ads/api/getAdPs?id=" + serverId);
+		using UnityWebRequest www = UnityWebRequest.Get (serverUrl + "/unity-ads/api/getAdPs?id=" + serverId);
 		yield return www.SendWebRequest ();
 
 		if (www.isNetworkError || www.isHttpError) {
@@ -68,7 +70,7 @@ IEnumerator GetTextBool()
 {
 		
 			if (Application.internetReachability != NetworkReachability.NotReachable) {
-					UnityWebRequest www = UnityWebRequest.Get (serverUrl + "/unity-ads/api/getAdStatus?id=" + serverId);
+					using UnityWebRequest www = UnityWebRequest.Get (serverUrl + "/unity-ads/api/getAdStatus?id=" + serverId);
 					yield return www.SendWebRequest ();
 
 					if (www.isNetworkError || www.isHttpError) {

@@ -17,6 +17,7 @@ public class MilkFactoryLogic : MonoBehaviour {
     public ParticleSystem MilkPS;
     public AudioClip converyBeltSound;
     public AudioClip fillingSound;
+    int movingBottles;
 
     void OnEnable() {
         cowPlacingArea.OnObjectPlaced += new PlacingObjectData.ObjectPlacedTo(this.CowPlacedEvent);
@@ -29,7 +30,9 @@ public class MilkFactoryLogic : MonoBehaviour {
     }
 
     public void CowPlacedEvent(Transform parent) {
-        // Each cow adds 0.25 to the level, capped at 1, so four cows fill the machine from empty.
+        // Each cow adds 0.25 to the level, capped at 1, so four cows fill the machine from empty. A
+        // rise still running is completed first, so no quarter is lost.
+        milkLayerInMachine.DOComplete();
         float newScale = Mathf.Clamp(milkLayerInMachine.transform.localScale.y + 0.25f, -0f, 1f);
         milkLayerInMachine.transform.DOScaleY(newScale, 1f);
         // The drum surface follows the level. At 0.5 it sits at 0.087 + 0.5 × (0.382 − 0.087) ≈
@@ -61,11 +64,11 @@ public class MilkFactoryLogic : MonoBehaviour {
             temp.GetComponent<Interactable>().InteractedWith();
         else {
             temp.transform.DOLocalMoveX(2.370f, 2f).SetDelay(0.5f).OnStart(() => {
+                movingBottles++;
                 SoundManager.instance.PlayLoop(converyBeltSound);
             }).OnComplete(() => {
-                // StopLoop is called on completion, so it stops whatever loop is playing,
-                // including one started by another bottle.
-                SoundManager.instance.StopLoop();
+                // The belt sound stops when the last moving bottle arrives.
+                if(--movingBottles == 0) SoundManager.instance.StopLoop();
                 SoundManager.instance.PlayEffect(fillingSound);
                 MilkPS.Play();
                 temp.transform.Find("MilkLayer").DOScaleY(1f, 3f).OnComplete(() => {

@@ -165,8 +165,8 @@ public class StateSaverAndLoader : MonoBehaviour {
 
         BinaryFormatter binaryFormater = new BinaryFormatter ();// its used for serialization and Deserialization
 
-        // File.Create truncates the old save; an exception before Close leaves the handle open.
-        FileStream saveFile = File.Create (pathName);
+        // File.Create truncates the old save; the file is closed even when Serialize throws.
+        using FileStream saveFile = File.Create (pathName);
 
         binaryFormater.Serialize (saveFile, data); // serialization step
 

@@ -34,6 +34,8 @@ public class DragAndDropTests : Stage
         var a = Item("A", -7f, -1f, f);
         var b = Item("B", -6f, -1f, s, f);
         var c = Item("C", -5f, -1f, s);
+        var grouped = Item("Grouped", 4.5f, 1f, s);
+        grouped.transform.SetParent(Make("Group").transform);
         background.GetComponent<StateSaverAndLoader>().arrayOfPlacingObjectsToRefresh = new[] { shelf };
         Begin();
         Host.Run(0.5f);
@@ -48,6 +50,9 @@ public class DragAndDropTests : Stage
         Assert.Equal(new Vector3(0f, -4f), b.transform.position);
         Assert.Equal(new Vector3(-2f, -3.5f), c.transform.position);
         Assert.Equal(850, c.GetComponent<SpriteRenderer>().sortingOrder);
+
+        grouped.InteractedWith();
+        Assert.Same(shelf.arrayOfPoints[0], grouped.transform.parent);
     }
 
     [Fact]
@@ -81,11 +86,15 @@ public class DragAndDropTests : Stage
         var bin = Area("Bin", 4f, 1f, 1f, 1);
         bin.isTouchedObjectReset = true;
         var lost = Item("Lost", -3f, -1f);
+        var kite = Item("Kite", -1f, -1f);
+        kite.isCheckDownwards = false;
         var fed = Item("Fed", -2f, -1f, bin.GetComponent<Collider2D>());
         Transform placed = null;
         bin.OnObjectPlaced += p => placed = p;
         Begin();
 
+        Drag(kite.transform.position, new Vector3(1f, 2f));
+        Assert.Equal(new Vector3(-1f, -1f), kite.transform.position);
         Drag(lost.transform.position, new Vector3(0f, 2f));
         Drag(fed.transform.position, new Vector3(4f, 1f));
 

@@ -29,6 +29,7 @@ public class DressTests : Stage
         Assert.True(wearer.arrayOfDresses[1].activeSelf);
         Assert.False(wearer.arrayOfDresses[0].activeSelf);
         Assert.Same(folds[0], cloth.GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal((Vector2)folds[0].bounds.size, cloth.GetComponent<BoxCollider2D>().size);
         Assert.Equal(new Vector3(3f, -4f), cloth.transform.position);
     }
 

@@ -90,13 +90,14 @@ public class SceneChangeTests : Stage
             Host.Run(0.6f);
             Assert.Equal(0f, GUI.color.a);
             next.onClick.Invoke();
+            next.onClick.Invoke();
             Assert.True(go.hit.isPlaying);
             Host.Run(1f);
             Assert.Equal(1f, GUI.color.a);
             Assert.Equal(-1, Scene.buildIndex);
             Host.Run(1.1f);
             Assert.Equal(3, Scene.buildIndex);
-            Assert.Equal(ad, Advertisement.Asked.Contains("Show defaultVideoAndPictureZone"));
+            Assert.Equal(ad ? new[] { "Show defaultVideoAndPictureZone" } : new string[0], Advertisement.Asked.Where(a => a.StartsWith("Show")));
         }
     }
 

@@ -22,7 +22,6 @@ namespace DG.Tweening
         float delay, elapsed;
         int loops = 1;
         bool started;
-        internal bool paused;
 
         /// <summary>begin reads the start value when the tween starts and returns the setter for a
         /// progress of 0..1.</summary>
@@ -44,7 +43,6 @@ namespace DG.Tweening
         internal bool Update(float dt)
         {
             if (!target) return false;
-            if (paused) return true;
             elapsed += dt;
             if (elapsed < delay) return true;
             if (!started)
@@ -64,6 +62,10 @@ namespace DG.Tweening
             apply(t * (2f - t));
             return true;
         }
+
+        /// <summary>Jumps to the end value and raises OnComplete; false once ended. A tween that
+        /// loops for ever is left running.</summary>
+        internal bool Complete() => loops < 0 || Update(float.PositiveInfinity);
     }
 
     /// <summary>The hidden object that runs the tweens.</summary>
@@ -93,6 +95,7 @@ namespace DG.Tweening
         }
 
         internal static int Kill(Object target) => ForTarget(target, t => instance.tweens.Remove(t));
+        internal static int Complete(Object target) => ForTarget(target, t => { if (!t.Complete()) instance.tweens.Remove(t); });
 
         void Update()
         {
@@ -162,6 +165,6 @@ namespace DG.Tweening
         /// <summary>Kills the target's tweens where they stand.</summary>
         public static int DOKill(this Component target, bool complete = false) => DOTweenComponent.Kill(target);
 
-        public static int DOPause(this Component target) => DOTweenComponent.ForTarget(target, t => t.paused = true);
+        public static int DOComplete(this Component target) => DOTweenComponent.Complete(target);
     }
 }

@@ -72,9 +72,12 @@ namespace UnityEngine
             return value;
         }
 
+        /// <summary>As in Unity, a component that another one on its object requires is not removed.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
-            if (obj) Player.doomed.Add((obj, Time.time + t));
+            var needer = (obj as Component)?.gameObject.components.FirstOrDefault(c => c.GetType().GetCustomAttributes<RequireComponent>(true).Any(r => r.m_Type0.IsInstanceOfType(obj)));
+            if (needer != null) Debug.Log($"Can't remove {obj.GetType().Name} because {needer.GetType().Name} (Script) depends on it");
+            else if (obj) Player.doomed.Add((obj, Time.time + t));
         }
 
         public static void DestroyImmediate(Object obj)

@@ -12,7 +12,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
@@ -31,6 +31,8 @@ namespace UnityEngine.Networking
         public bool isHttpError => request.Result.status >= 400;
         public string error => request.Result.error;
         public DownloadHandler downloadHandler => new DownloadHandler { text = System.Text.Encoding.UTF8.GetString(request.Result.data) };
+        /// <summary>Nothing native is held here: the answer is a managed array.</summary>
+        public void Dispose() { }
 
         internal static async Task<(int, byte[], string)> Fetch(string url)
         {
@@ -51,11 +53,13 @@ namespace UnityEngine.Networking
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, System.IDisposable
     {
         readonly Task<(int status, byte[] data, string error)> request;
         public WWW(string url) => request = Networking.UnityWebRequest.Fetch(url);
         public override bool keepWaiting => !request.IsCompleted;
+        public string error => request.Result.error;
+        public void Dispose() { }
 
         /// <summary>Takes a PNG's width and height from its IHDR header; anything else leaves the
         /// texture as it was.</summary>
