@@ -31,13 +31,13 @@ public class ClothAttacherObjects : Interactable {
 
         for(int i = 0; i < otherObjects.Length; i++) {
             if(otherObjects[i].CompareTag(targetObjectTag)) {
-                CharacterManager tempBrain = otherObjects[i].GetComponent<CharacterManager>();
+                CharacterManager character = otherObjects[i].GetComponent<CharacterManager>();
                 // This swaps dresses. The character takes the held index, and this object keeps
                 // the character's old index, so the dress is exchanged and no dress is lost.
-                int tempHolder = tempBrain.currentDressNumber;
-                tempBrain.currentDressNumber = currentIndexHolding;
+                int tempHolder = character.currentDressNumber;
+                character.currentDressNumber = currentIndexHolding;
                 currentIndexHolding = tempHolder;
-                tempBrain.ChangeMyDressTo(tempBrain.currentDressNumber);
+                character.ChangeMyDressTo(character.currentDressNumber);
                 // currentIndexHolding must be a valid index into arrayOfFoldedTextures for every
                 // dress number a character can hold.
                 mySpriteRenderer.sprite = arrayOfFoldedTextures[currentIndexHolding];
@@ -49,7 +49,7 @@ public class ClothAttacherObjects : Interactable {
                 return;
             }
             else if(otherObjects[i].GetComponent<PlacingObjectData>()) {
-                for(int l = 0, totalFor1 = this.arrayOfAreasToCollideWith.Length; l < totalFor1; l++) {
+                for(int l = 0; l < this.arrayOfAreasToCollideWith.Length; l++) {
                     // An area only counts if it is in arrayOfAreasToCollideWith. Other placing
                     // areas under the object are ignored.
                     if(otherObjects[i].GetInstanceID() == this.arrayOfAreasToCollideWith[l].GetInstanceID()) {
@@ -113,7 +113,7 @@ public class ClothAttacherObjects : Interactable {
         RaycastHit2D[] hits = Physics2D.RaycastAll(this.transform.position, Vector3.down * 3f);
         for(int i = 0; i < hits.Length; i++) {
             if(hits[i].collider.GetComponent<PlacingObjectData>()) {
-                for(int l = 0, totalFor1 = this.arrayOfAreasToCollideWith.Length; l < totalFor1; l++) {
+                for(int l = 0; l < this.arrayOfAreasToCollideWith.Length; l++) {
                     if(hits[i].collider.GetInstanceID() == this.arrayOfAreasToCollideWith[l].GetInstanceID()) {
                         Debug.Log("We raycasted and get an area with points or nor..");
                         PlacingObjectData tempData = hits[i].collider.GetComponent<PlacingObjectData>();

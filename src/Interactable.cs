@@ -97,14 +97,14 @@ public class Interactable : MonoBehaviour
 			{
 				// Only areas in arrayOfAreasToCollideWith count; the matching index is passed on
 				// to FindNearestAvailableChildPointInArea.
-				for (int j = arrayOfAreasToCollideWith.Length, caching = 0; caching < j; caching++)
-					if (collidersInArea[i].GetInstanceID() == arrayOfAreasToCollideWith[caching].GetInstanceID())
+				for (int areaIndex = 0; areaIndex < arrayOfAreasToCollideWith.Length; areaIndex++)
+					if (collidersInArea[i].GetInstanceID() == arrayOfAreasToCollideWith[areaIndex].GetInstanceID())
 					{
 						Debug.Log("Object is dragged inside an area");
 						var POD = collidersInArea[i].GetComponent<PlacingObjectData>();
 						if (POD.arrayOfPoints.Length != 0)
 						{
-							var indexToMove = FindNearestAvailableChildPointInArea(caching);
+							var indexToMove = FindNearestAvailableChildPointInArea(areaIndex);
 							// A full area is skipped and the next overlapped collider is tried
 							// instead.
 							if (indexToMove == -1)
@@ -180,7 +180,7 @@ public class Interactable : MonoBehaviour
 			return;
 		}
 
-		bool _contactGround1 = false;
+		bool _groundBelow = false;
 		// Vector3.down*3f is only a direction here; RaycastAll without a distance casts without
 		// limit.
 		var pinpointArea = Physics2D.RaycastAll(transform.position, Vector3.down*3f);
@@ -188,14 +188,14 @@ public class Interactable : MonoBehaviour
 		{
 			if (pinpointArea[i].collider.GetComponent<PlacingObjectData>() && pinpointArea[i].collider.GetComponent<PlacingObjectData>().enabled)
 			{
-				for (int j = arrayOfAreasToCollideWith.Length, caching = 0; caching < j; caching++)
-					if (pinpointArea[i].collider.GetInstanceID() == arrayOfAreasToCollideWith[caching].GetInstanceID())
+				for (int areaIndex = 0; areaIndex < arrayOfAreasToCollideWith.Length; areaIndex++)
+					if (pinpointArea[i].collider.GetInstanceID() == arrayOfAreasToCollideWith[areaIndex].GetInstanceID())
 					{
 						Debug.Log("We raycasted and get an area with points or nor..");
 						var POD = pinpointArea[i].collider.GetComponent<PlacingObjectData>();
 						if (POD.arrayOfPoints.Length != 0)
 						{
-							var indexToMove = FindNearestAvailableChildPointInArea(caching);
+							var indexToMove = FindNearestAvailableChildPointInArea(areaIndex);
 							if (indexToMove == -1)
 								continue;
 							PlayARandomPlaceOrItemSound(POD.arrayOfObjectPlacedSounds, POD.isLoopType, POD.myAudioSource);
@@ -242,10 +242,10 @@ public class Interactable : MonoBehaviour
 			}
 			else if (pinpointArea[i].collider.CompareTag("Ground"))
 			{
-				_contactGround1 = true;
+				_groundBelow = true;
 			}
 		}
-		if (_contactGround1)
+		if (_groundBelow)
 		{
 			DetectNearestGround();
 			return;
@@ -261,7 +261,7 @@ public class Interactable : MonoBehaviour
 	{
 		var POD = arrayOfAreasToCollideWith[Index].GetComponent<PlacingObjectData>();
 		var arrayOfDistances = new float[POD.arrayOfPoints.Length];
-		for (int i = arrayOfDistances.Length, j= 0; j < i; j++)
+		for (int j = 0; j < arrayOfDistances.Length; j++)
 		{
 			// Points taken by another item score 100 and are never chosen.
 			if (POD.arrayOfPoints[j].childCount == 0)

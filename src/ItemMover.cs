@@ -62,7 +62,7 @@ public class ItemMover : MonoBehaviour
 			var collider = Physics2D.OverlapCircleAll(location, 0.1f, interactableLayer);
 			int highestOrder = -100;
 			int colliderIndex = -1;
-			for (int i = collider.Length, j = 0; j < i; j++)
+			for (int j = 0; j < collider.Length; j++)
 			{
 				if (collider[j].GetComponent<Interactable>() && collider[j].GetComponent<Interactable>().isAllowToDrag && collider[j].GetComponent<Interactable>().GetHighestSortingOrder() > highestOrder)
 				{
@@ -147,7 +147,6 @@ public class ItemMover : MonoBehaviour
 			selectedItem.transform.position = curPosition;
 
 			/*************************For Scaling**********************/
-			var range = BottomYLimit - TopYLimit;
 			// Reduces to y / BottomYLimit. Example: BottomYLimit -2 and y -1 give 0.5, so scale is
 			// Lerp(0.4, 1, 0.5) = 0.7; Lerp clamps higher items to minScaling.
 			var ratio = (TopYLimit+selectedItem.transform.position.y-TopYLimit)/BottomYLimit;
@@ -184,7 +183,6 @@ public class ItemMover : MonoBehaviour
 	public void ChangeMyScaleAccordingToWorld(Transform objectToScale)
 	{
 		//*********Scaling Setting
-		var range = BottomYLimit - TopYLimit;
 		var ratio = (TopYLimit + objectToScale.position.y - TopYLimit) / BottomYLimit;
 		ratio = Mathf.Lerp(minScaling, maxScaling, ratio);
 		objectToScale.localScale = new Vector3(ratio, ratio, ratio);
