@@ -15,13 +15,13 @@ public class BroomScript : MonoBehaviour {
     void OnEnable() {
         // The handlers are added on enable and removed on disable so that subscriptions do not
         // pile up.
-        this.GetComponent<Interactable>().OnTouchDown += new Interactable.OnTocuhStart(this.OnTouchStart);
-        this.GetComponent<Interactable>().OnTouchEnded += new Interactable.OnTocuhEnded(this.OnTouchEnded);
+        this.GetComponent<Interactable>().OnTouchDown += this.OnTouchStart;
+        this.GetComponent<Interactable>().OnTouchEnded += this.OnTouchEnded;
     }
 
     void OnDisable() {
-        this.GetComponent<Interactable>().OnTouchDown -= new Interactable.OnTocuhStart(this.OnTouchStart);
-        this.GetComponent<Interactable>().OnTouchEnded -= new Interactable.OnTocuhEnded(this.OnTouchEnded);
+        this.GetComponent<Interactable>().OnTouchDown -= this.OnTouchStart;
+        this.GetComponent<Interactable>().OnTouchEnded -= this.OnTouchEnded;
     }
 
     void Start() {

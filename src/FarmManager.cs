@@ -11,11 +11,11 @@ public class FarmManager : MonoBehaviour {
     public GameObject[] arrayOfPlantsPrefabs = new GameObject[0]; // Array of Total Plants
 
     void OnEnable() {
-        this.GetComponent<PlacingObjectData>().OnObjectPlaced += new PlacingObjectData.ObjectPlacedTo(this.ObjectPlacedTo);
+        this.GetComponent<PlacingObjectData>().OnObjectPlaced += this.ObjectPlacedTo;
     }
 
     void OnDisable() {
-        this.GetComponent<PlacingObjectData>().OnObjectPlaced -= new PlacingObjectData.ObjectPlacedTo(this.ObjectPlacedTo);
+        this.GetComponent<PlacingObjectData>().OnObjectPlaced -= this.ObjectPlacedTo;
     }
 
     void Start() {

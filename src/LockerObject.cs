@@ -9,7 +9,7 @@ using DG.Tweening;
 /// </summary>
 public class LockerObject : MonoBehaviour
 {
-    [HeaderAttribute("Angle Based")]
+    [Header("Angle Based")]
     [Range(-360,360)] //Give an angle to rotate so that locker can be opened
     public float     rotationAngleY;
     float            defaultRotationY;
@@ -21,21 +21,21 @@ public class LockerObject : MonoBehaviour
     bool stop;
     public bool isToHideAlsoWhenClosed;
 
-    [HeaderAttribute("Object Turn Based")]
+    [Header("Object Turn Based")]
     public GameObject OpenStateImage;
     public GameObject CloseStateImage;
     Bounds openStateBound;
     Bounds closeStateBound;
     public bool isColliderBased;
 
-    [HeaderAttribute("For Sounds")]
+    [Header("For Sounds")]
     public AudioClip openingSound;
     public AudioClip closingSound;
 
     public Collider2D[] arrayOfAreaUnderConsidration=new Collider2D[0]; // area under consideration
 
     public bool       isWorkingIndependently = true;
-    [SpaceAttribute(10)]
+    [Space(10)]
     public bool       isAngleBased           = true;
 
 

@@ -10,11 +10,11 @@ public class MilkBottlePacking : MonoBehaviour {
     public AudioClip packingSound;
 
     void OnEnable() {
-        this.GetComponent<PlacingObjectData>().OnObjectPlaced += new PlacingObjectData.ObjectPlacedTo(this.ObjectPlacedTo);
+        this.GetComponent<PlacingObjectData>().OnObjectPlaced += this.ObjectPlacedTo;
     }
 
     void OnDisable() {
-        this.GetComponent<PlacingObjectData>().OnObjectPlaced -= new PlacingObjectData.ObjectPlacedTo(this.ObjectPlacedTo);
+        this.GetComponent<PlacingObjectData>().OnObjectPlaced -= this.ObjectPlacedTo;
     }
 
     public void ObjectPlacedTo(Transform parent) {

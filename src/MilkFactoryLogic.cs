@@ -20,20 +20,20 @@ public class MilkFactoryLogic : MonoBehaviour {
     int movingBottles;
 
     void OnEnable() {
-        cowPlacingArea.OnObjectPlaced += new PlacingObjectData.ObjectPlacedTo(this.CowPlacedEvent);
-        bottleBelt.OnObjectPlaced += new PlacingObjectData.ObjectPlacedTo(this.DoConveyerBelt);
+        cowPlacingArea.OnObjectPlaced += this.CowPlacedEvent;
+        bottleBelt.OnObjectPlaced += this.DoConveyerBelt;
     }
 
     void OnDisable() {
-        cowPlacingArea.OnObjectPlaced -= new PlacingObjectData.ObjectPlacedTo(this.CowPlacedEvent);
-        bottleBelt.OnObjectPlaced -= new PlacingObjectData.ObjectPlacedTo(this.DoConveyerBelt);
+        cowPlacingArea.OnObjectPlaced -= this.CowPlacedEvent;
+        bottleBelt.OnObjectPlaced -= this.DoConveyerBelt;
     }
 
     public void CowPlacedEvent(Transform parent) {
         // Each cow adds 0.25 to the level, capped at 1, so four cows fill the machine from empty. A
         // rise still running is completed first, so no quarter is lost.
         milkLayerInMachine.DOComplete();
-        float newScale = Mathf.Clamp(milkLayerInMachine.transform.localScale.y + 0.25f, -0f, 1f);
+        float newScale = Mathf.Clamp(milkLayerInMachine.transform.localScale.y + 0.25f, 0f, 1f);
         milkLayerInMachine.transform.DOScaleY(newScale, 1f);
         // The drum surface follows the level. At 0.5 it sits at 0.087 + 0.5 × (0.382 − 0.087) ≈
         // 0.2345.

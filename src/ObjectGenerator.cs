@@ -6,19 +6,19 @@ public class ObjectGenerator : MonoBehaviour
     [HideInInspector]
     public int          currentIndexToActive = 0;
 
-    [HeaderAttribute("For Objects Holding")]
+    [Header("For Objects Holding")]
     public GameObject[] arrayOfObjectsHolding = new GameObject[0];
 
-    [HeaderAttribute("For Generation")]
+    [Header("For Generation")]
     public Transform    instantiationPoint;
 
-    [SpaceAttribute(10)]
+    [Space(10)]
     public bool         isGenerateInfinite    = true;
     public bool         isObjectToHideAutoAtStart;
     public bool         isObjectPickWhenClick;
 
 
-    [HeaderAttribute("For Sounds")]
+    [Header("For Sounds")]
     public AudioClip    tappingSound;
 
     void Start()

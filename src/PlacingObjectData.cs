@@ -12,7 +12,7 @@ public class PlacingObjectData : MonoBehaviour
     
     public bool            isTouchedObjectReset;
 
-    [HeaderAttribute("For Modes")]
+    [Header("For Modes")]
     public bool            isManualMode;
     public SpriteRenderer  objectForReference_SP;
     public SpriteMeshInstance  objectForReference_SMI;
@@ -68,7 +68,7 @@ public class PlacingObjectData : MonoBehaviour
     }
     
 
-    [HeaderAttribute("For Points Get")]
+    [Header("For Points Get")]
     public bool            isAutoGet;
     public Transform[]     arrayOfPoints;
 

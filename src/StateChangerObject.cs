@@ -17,7 +17,7 @@ public class StateChangerObject : MonoBehaviour
 
     public AnimationClip[] arrayOfAnimatioinClips = new AnimationClip[0];
 
-    [HeaderAttribute("For Sounds")]
+    [Header("For Sounds")]
     public AudioClip tappingSound;
 
     // Start is called before the first frame update
