@@ -305,13 +305,13 @@ public class StateSaverAndLoader : MonoBehaviour {
         if (_sortingLayersLocalChild.Length != 0) {
             // Child orders are shifted relative to the first renderer, so their spacing is kept
             // while the base moves to _layerBaseOrder.
-            int _lastLocalSortedNum = _sortingLayersLocalChild [0].sortingOrder;
+            int _firstLocalSortedNum = _sortingLayersLocalChild [0].sortingOrder;
 
             foreach (SpriteRenderer item2 in _sortingLayersLocalChild) {
                 // Every renderer is moved to the Default layer so all objects sort against each
                 // other by order alone.
                 item2.sortingLayerName = "Default";
-                int _preNum = item2.sortingOrder - _lastLocalSortedNum;
+                int _preNum = item2.sortingOrder - _firstLocalSortedNum;
 
                 item2.sortingOrder = _preNum + _layerBaseOrder;
             }
@@ -319,11 +319,11 @@ public class StateSaverAndLoader : MonoBehaviour {
 
         // for skinned mesh
         if (_skinnedSortingLayersLocalChild.Length != 0) {
-            int _lastLocalSortedNum = _skinnedSortingLayersLocalChild [0].sortingOrder;
+            int _firstLocalSortedNum = _skinnedSortingLayersLocalChild [0].sortingOrder;
 
             foreach (Anima2D.SpriteMeshInstance item2 in _skinnedSortingLayersLocalChild) {
                 item2.sortingLayerName = "Default";
-                int _preNum = item2.sortingOrder - _lastLocalSortedNum;
+                int _preNum = item2.sortingOrder - _firstLocalSortedNum;
 
                 item2.sortingOrder = _preNum + _layerBaseOrder;
             }

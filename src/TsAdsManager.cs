@@ -91,37 +91,31 @@ public class TsAdsManager : MonoBehaviour {
 
 	public static void InitializevungleAds () {
 		
-		 string gameidf =vungleAppID ;
-		Debug.Log("gameidf = " +gameidf);
-		Vungle.init (gameidf);
+		Debug.Log("gameidf = " +vungleAppID);
+		Vungle.init (vungleAppID);
 		
 	}
 
 
 	public static void  loadVungleAd () {
 		
-		string placementId = vunglePlacementID ;
-		Vungle.loadAd (placementId);
+		Vungle.loadAd (vunglePlacementID);
 	}
 
 
 	public static void showvungleAds() {
 		
-		string placementId = vunglePlacementID ;
-		
-		if (Vungle.isAdvertAvailable (placementId)) {
+		if (Vungle.isAdvertAvailable (vunglePlacementID)) {
 			
-			Vungle.playAd (placementId);
+			Vungle.playAd (vunglePlacementID);
 		}
 	}
 
 	
 	public void InitializeUnityAds() {
 		
-		string appId = unityAdsID ;
-		
 		if (Advertisement.isSupported) {
-			Advertisement.Initialize(appId, false);
+			Advertisement.Initialize(unityAdsID, false);
 
 		}
 	}
